@@ -2,7 +2,7 @@ using System.ComponentModel;
 
 namespace FTPFileProcessing.ClassCode
 {
-    internal class RaisedEvent
+    internal class ViewModelBase
     {
         //Property Changed Event Handler
         public event PropertyChangedEventHandler PropertyChanged;
