@@ -19,7 +19,7 @@ namespace FTPFileProcessing {
         /// Every request URI is built as this value + "/" + file name, so it must not end with a
         /// slash.
         /// </summary>
-        private string ftpURIInfo = "ftp://203.0.113.10//ftpuser/RemoteFolder"; // points to FTP root folder
+        private string ftpURIInfo = Environment.GetEnvironmentVariable("FTP_URI_INFO") ?? "ftp://203.0.113.10//ftpuser/RemoteFolder"; // points to FTP root folder
         private string Username = "ftpuser";
         private string Password = "<password>";
 
@@ -137,6 +137,7 @@ namespace FTPFileProcessing {
                 // fetched with the background downloader.
                 bool success = await SmallDownLoad(localsubfolders, ftpURIInfo, Username, Password, filename);
                 if (!success) success = await LargeDownLoad(localsubfolders, ftpURIInfo, Username, Password, filename);
+                filesize = await RemoteFileSize(ftpURIInfo, filename, new NetworkCredential(Username, Password));
                 lblWarning.Text = "Successfully downloaded file " + ftpURIInfo + "/" + filename + " to local site " + localsubfolders + "\\" + filename;
 
                 lblWarning2.Text ="The filesize was " + filesize.ToString();
