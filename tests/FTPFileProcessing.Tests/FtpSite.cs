@@ -38,6 +38,10 @@ namespace FTPFileProcessing.Tests
             return "ftp://127.0.0.1:" + port + "/" + name;
         }
 
-        public void Dispose() => server.Kill(true);
+        public void Dispose()
+        {
+            server.Kill(true);
+            Directory.Delete(Root, true);
+        }
     }
 }
