@@ -34,12 +34,8 @@ namespace Windows.Storage
 
         private string PathOf(string name) => Path.Combine(path, name.Replace('\\', Path.DirectorySeparatorChar));
 
-        public Task<StorageFolder> CreateFolderAsync(string desiredName, CreationCollisionOption options)
-        {
-            string folder = PathOf(desiredName);
-            if (options == CreationCollisionOption.ReplaceExisting && Directory.Exists(folder)) Directory.Delete(folder, true);
-            return Task.FromResult(new StorageFolder(Directory.CreateDirectory(folder).FullName));
-        }
+        public Task<StorageFolder> CreateFolderAsync(string desiredName, CreationCollisionOption options) =>
+            Task.FromResult(new StorageFolder(Directory.CreateDirectory(PathOf(desiredName)).FullName));
 
         public Task<StorageFile> GetFileAsync(string name)
         {
