@@ -314,7 +314,7 @@ namespace FTPFileProcessing {
                     cmr.CustomerNumber = 2; cmr.FirstName = "John"; cmr.LastName = "Purple"; cmr.AddressLine1 = "200 FlimFlam Street"; 
                     cmr.AddressLine2 = "Suite 3000";cmr.City = "Anywhere"; cmr.State = "MA"; cmr.ZipCode = "83899"; cmr.Phone = "4445559191";
                     await cmr.WriteCustomerMaster(localsubfolders, filename, cmr);
-                    cmr.CustomerNumber = 3; cmr.FirstName = "John"; cmr.LastName = "Fiddle"; cmr.AddressLine1 = "333 Porcupine Drive"; 
+                    cmr.CustomerNumber = 3; cmr.FirstName = "John"; cmr.LastName = "Fiddle"; cmr.AddressLine1 = "333 Porcupine Drive"; cmr.AddressLine2 = "";
                     cmr.City = "Hallingworth"; cmr.State = "TX"; cmr.ZipCode = "64438"; cmr.Phone = "2225556123";
                     await cmr.WriteCustomerMaster(localsubfolders, filename, cmr);
                 }
@@ -350,7 +350,7 @@ namespace FTPFileProcessing {
             // Credentials are put into the URI only when both are non-empty after trimming. A null
             // user name or password throws here.
             if (!string.IsNullOrEmpty(Username.Trim()) && (!string.IsNullOrEmpty(Password.Trim())))
-                ConfiguredUri = new Uri( ConfiguredUri.ToString().ToLower().Replace("ftp://", string.Format("ftp://{0}:{1}@", Username, Password)));
+                ConfiguredUri = new Uri( ConfiguredUri.ToString().Replace("ftp://", string.Format("ftp://{0}:{1}@", Username, Password)));
             DownloadOperation downloadOperation = downloader.CreateDownload(ConfiguredUri, localfile);
             // The await completes only when the background transfer has finished, so the returned
             // true follows a completed download.
@@ -401,7 +401,7 @@ namespace FTPFileProcessing {
             Uri ConfiguredUri;
             bool success = Uri.TryCreate(ftpURIInfo + "/" + filename, UriKind.Absolute, out ConfiguredUri);
             if (!(string.IsNullOrEmpty(Username.Trim())) && (!string.IsNullOrEmpty(Password.Trim()))) {
-                ConfiguredUri = new Uri(ConfiguredUri.ToString().ToLower().Replace("ftp://", string.Format("ftp://{0}:{1}@", Username, Password)));
+                ConfiguredUri = new Uri(ConfiguredUri.ToString().Replace("ftp://", string.Format("ftp://{0}:{1}@", Username, Password)));
             }
             UploadOperation uploadOperation = uploader.CreateUpload(ConfiguredUri, localfile);
             await uploadOperation.StartAsync();
@@ -499,9 +499,9 @@ namespace FTPFileProcessing {
         /// </summary>
         public static async Task<bool> RemoteFileDelete(string localsubfolders, string ftpURIInfo, string Username, string Password, string filename) {
             var localsubfolder = await (KnownFolders.DocumentsLibrary).CreateFolderAsync(localsubfolders, CreationCollisionOption.OpenIfExists);
-            // This creates or empties a local file with the same name in the local folder before
-            // the remote delete is sent.
-            var localfile = await localsubfolder.CreateFileAsync(filename, CreationCollisionOption.ReplaceExisting);
+            // This opens, or creates when missing, a local file with the same name in the local
+            // folder before the remote delete is sent; its content is kept.
+            var localfile = await localsubfolder.CreateFileAsync(filename, CreationCollisionOption.OpenIfExists);
             try {
                 Uri.TryCreate(ftpURIInfo, UriKind.Absolute, out Uri ConfiguredUri);
                 string ftpURIInfo2 = ConfiguredUri.ToString();
@@ -512,7 +512,7 @@ namespace FTPFileProcessing {
                 request.Method = "DELE";
                 if (credential != null) { request.Credentials = credential;}
                 request.Proxy = WebRequest.DefaultWebProxy;
-                await request.GetResponseAsync();
+                (await request.GetResponseAsync()).Dispose();
                 return true;
             }
             catch (Exception ) {

@@ -316,9 +316,9 @@ namespace FTPFileProcessing.ClassCode
             {
                 // The column order here must match the indexes read in ReadSingleCustomerMaster: 0
                 // number, 1-2 names, 3-5 address lines, 6-9 city/state/zip/country, 10-11
-                // phone/ext, 12-13 create/modify dates. Both dates come from the current time, so
-                // any CreateDate or ModifyDate on the passed record is ignored, and the two stamps
-                // are read separately and may differ slightly.
+                // phone/ext, 12-13 create/modify dates. The record's CreateDate is kept; a record
+                // without one, and the modify date, take the current time, so any ModifyDate on
+                // the passed record is ignored.
                 string Instring = CustomerMstr.CustomerNumber + "|" +
                                   CustomerMstr.FirstName + "|" +
                                   CustomerMstr.LastName + "|" +
@@ -331,7 +331,7 @@ namespace FTPFileProcessing.ClassCode
                                   CustomerMstr.Country + "|" +
                                   CustomerMstr.Phone + "|" +
                                   CustomerMstr.Ext + "|" +
-                                  DateTime.Now + "|" +
+                                  (CustomerMstr.CreateDate ?? DateTime.Now) + "|" +
                                   DateTime.Now;
 
                 StorageFolder localFolder =

@@ -25,7 +25,8 @@ namespace FTPFileProcessing.Tests
         public async Task ReadSingleGivesTheLastMatchingLineAndNumberZeroTheLastRecord()
         {
             var full = new CustomerMasterRecord { CustomerNumber = 7, FirstName = "Ann", LastName = "Lee", AddressLine1 = "a1",
-                AddressLine2 = "a2", AddressLine3 = "a3", City = "Town", State = "CA", ZipCode = "99900", Country = "US", Phone = "555", Ext = "12" };
+                AddressLine2 = "a2", AddressLine3 = "a3", City = "Town", State = "CA", ZipCode = "99900", Country = "US", Phone = "555", Ext = "12",
+                CreateDate = new DateTime(2020, 1, 2, 3, 4, 5) };
             await full.WriteCustomerMaster(Folder, "Customers.txt", full);
             await Write(8, "Bob", "Old");
             await Write(8, "Bob", "New");
@@ -36,8 +37,10 @@ namespace FTPFileProcessing.Tests
             Assert.Equal(new object[] { 7L, "Ann", "Lee", "a1", "a2", "a3", "Town", "CA", "99900", "US", "555", "12" },
                 new object[] { seven.CustomerNumber, seven.FirstName, seven.LastName, seven.AddressLine1, seven.AddressLine2, seven.AddressLine3,
                     seven.City, seven.State, seven.ZipCode, seven.Country, seven.Phone, seven.Ext });
-            Assert.True(seven.CreateDate > DateTime.Now.AddMinutes(-5));
-            Assert.Equal("New", (await reader.ReadSingleCustomerMaster(Folder, "Customers.txt", 8)).LastName);
+            Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), seven.CreateDate);
+            CustomerMasterRecord eight = await reader.ReadSingleCustomerMaster(Folder, "Customers.txt", 8);
+            Assert.Equal("New", eight.LastName);
+            Assert.True(eight.CreateDate > DateTime.Now.AddMinutes(-5));
             Assert.Equal("Last", (await reader.ReadSingleCustomerMaster(Folder, "Customers.txt", 0)).LastName);
             CustomerMasterRecord none = await reader.ReadSingleCustomerMaster(Folder, "Customers.txt", 42);
             Assert.Equal((0L, "", null), (none.CustomerNumber, none.FirstName, none.CreateDate));

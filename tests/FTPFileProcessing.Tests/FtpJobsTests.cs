@@ -29,15 +29,15 @@ namespace FTPFileProcessing.Tests
         }
 
         [Fact]
-        public void LargeDownloadCopiesTheRemoteBytes()
+        public void LargeDownloadCopiesTheRemoteBytesFromAMixedCaseFolder()
         {
-            string uri = site.Folder("large");
-            File.WriteAllText(Remote("large", "sampledownload2.txt"), "a background download\r\n");
+            string uri = site.Folder("Large");
+            File.WriteAllText(Remote("Large", "sampledownload2.txt"), "a background download\r\n");
 
             string page = Page.Click(home, uri, "Large Download");
 
             Assert.Contains("Successfully downloaded file " + uri + "/sampledownload2.txt", page);
-            Assert.Equal(File.ReadAllBytes(Remote("large", "sampledownload2.txt")), File.ReadAllBytes(Local("sampledownload2.txt")));
+            Assert.Equal(File.ReadAllBytes(Remote("Large", "sampledownload2.txt")), File.ReadAllBytes(Local("sampledownload2.txt")));
         }
 
         [Fact]
@@ -79,15 +79,17 @@ namespace FTPFileProcessing.Tests
         }
 
         [Fact]
-        public void DeleteRemoteFileStoresAndThenRemovesTheFile()
+        public void DeleteRemoteFileStoresAndThenRemovesTheFileAndKeepsTheLocalOne()
         {
             string uri = site.Folder("delete");
+            File.WriteAllText(Local("DeleteFile1.txt"), "local data");
 
             string page = Page.Click(home, uri, "Delete Remote File");
 
             Assert.Contains("Successful creating Remote file " + uri + "/DeleteFile1.txt", page);
             Assert.Contains("Successful Deleteing Remote file " + uri + "/DeleteFile1.txt", page);
             Assert.False(File.Exists(Remote("delete", "DeleteFile1.txt")));
+            Assert.Equal("local data", File.ReadAllText(Local("DeleteFile1.txt")));
         }
 
         [Fact]
