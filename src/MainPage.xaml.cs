@@ -95,14 +95,14 @@ namespace FTPFileProcessing {
                 using (Stream responseStream = response.GetResponseStream()) {
                     // The buffer is sized to the remote file, which the checks above hold between
                     // 1 byte and 1 MB.
-                    byte[] bufferBuffer = new byte[filesize];
+                    byte[] buffer = new byte[filesize];
                     int read = 0;
 
                     // Read returns 0 only at the end of the response stream.
-                    while ((read = responseStream.Read(bufferBuffer, 0, bufferBuffer.Length)) != 0) {
+                    while ((read = responseStream.Read(buffer, 0, buffer.Length)) != 0) {
                         // Only the bytes returned by this Read are written, so a short read, such
                         // as the last chunk, never writes stale buffer contents.
-                        await writestream.WriteAsync(bufferBuffer.AsBuffer(0, read));
+                        await writestream.WriteAsync(buffer.AsBuffer(0, read));
                     }
                 }
                 return true;
