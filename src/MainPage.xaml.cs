@@ -531,11 +531,11 @@ namespace FTPFileProcessing {
             Uri.TryCreate(ftpURIInfo, UriKind.Absolute, out Uri ConfiguredUri);
             string ftpURIInfo2 = ConfiguredUri.ToString();
             NetworkCredential credential = new NetworkCredential(Username.Trim(), Password.Trim());
-            FTPFileProcessing.ClassCode.FileDetailInfo FDI = new ClassCode.FileDetailInfo();
+            FileDetailInfo FDI = new FileDetailInfo();
             WebRequest request = WebRequest.Create(ftpURIInfo2 + "/" + filename);
             request.Method = "LIST";
             if (credential != null) { request.Credentials = credential;}
-            request.Proxy = System.Net.WebRequest.DefaultWebProxy;
+            request.Proxy = WebRequest.DefaultWebProxy;
             using (WebResponse response = await request.GetResponseAsync())
             using (Stream ftpStream = response.GetResponseStream())
             using (StreamReader readstream = new StreamReader(ftpStream)) {
@@ -551,8 +551,7 @@ namespace FTPFileProcessing {
                     // 09:28PM" the fields are "03-27-09", "" and "09:28PM", which is why the time
                     // is read from index 2.
                     string[] values = line.Split(' ');
-                    int j = 0;
-                    j = values.Length;
+                    int fieldCount = values.Length;
                     // Turns "03-27-09" into "03/27/09" before parsing the date.
                     string strdate = values[0].Replace("-", "/");
                     string strtime = values[2];
@@ -563,8 +562,8 @@ namespace FTPFileProcessing {
                     // The name and the size are counted from the end of the line, so they depend
                     // only on the last two fields and not on how much padding sits before the
                     // size.
-                    FDI.fileName = values[j - 1];
-                    fileSize = values[j - 2];
+                    FDI.fileName = values[fieldCount - 1];
+                    fileSize = values[fieldCount - 2];
                     // When the size field is not a number, filesize becomes 0 and that value is
                     // stored.
                     var isValidLength = Int64.TryParse(fileSize, out filesize);

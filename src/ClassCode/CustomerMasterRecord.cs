@@ -249,7 +249,7 @@ namespace FTPFileProcessing.ClassCode
                 StorageFile lRead =
                     await localFolder.GetFileAsync(filename);
 
-                var lines = await Windows.Storage.FileIO.ReadLinesAsync(lRead);
+                var lines = await FileIO.ReadLinesAsync(lRead);
 
                 int colCnt = 0;
                 foreach (var item in lines)
@@ -343,7 +343,7 @@ namespace FTPFileProcessing.ClassCode
 
                 // Appending never replaces an earlier line, so writing the same customer twice
                 // leaves two lines; a read by number then returns the later one.
-                await Windows.Storage.FileIO.AppendTextAsync(lRead, Instring + "\r\n");
+                await FileIO.AppendTextAsync(lRead, Instring + "\r\n");
 
                 returnString = "Success";
             }
